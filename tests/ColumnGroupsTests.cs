@@ -51,9 +51,9 @@ public class ColumnGroupsTests
         Plugin.Run(() => grid.Columns[0].Width = 40);
         Plugin.Run(() => grid.Columns[1].Width = 80);
         Plugin.Run(() => grid.Columns[2].Width = 90);
+        Assert.Equal(170, banner.Width);
         Scroll(grid, 30);
         Assert.Equal(40 + 5 - 30, banner.Margin.Left);
-        Assert.Equal(170, banner.Width);
     }
 
     [Fact]
