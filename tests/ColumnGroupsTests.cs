@@ -61,9 +61,11 @@ public class ColumnGroupsTests
     {
         RadGridView grid = StartApp();
         grid.Columns[0].PropertyChanged += (sender, e) => throw new InvalidOperationException("width \"40\" refused");
+        TextWriter standardError = Console.Error;
         var page = new StringWriter();
         Console.SetError(page);
         Plugin.Run(() => grid.Columns[0].Width = 40);
+        Console.SetError(standardError);
         Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight 2 Application width '40' refused", page.ToString());
         Scroll(grid, 10);
         Assert.Equal(40 + 5 - 10, grid.ChildrenOfType<ColumnGroup>()[0].Margin.Left);
