@@ -1,6 +1,5 @@
-// The start: does the browser plug-in's part for ColumnGroups.App and prints its page. Then it takes
-// the user's input from standard input, a line each, "scroll OFFSET" or "width COLUMN PIXELS" (0 is
-// the first column), runs it as an event and prints the page again.
+// The start: does the browser plug-in's part for ColumnGroups.App and prints its page, then runs each
+// line of standard input (README) as an event and prints the page again.
 using System;
 using System.Linq;
 using System.Windows;

@@ -111,6 +111,7 @@ namespace ColumnGroups
             this.HorizontalAlignment = HorizontalAlignment.Left;
             this.VerticalAlignment = VerticalAlignment.Top;
             this.Loaded += new RoutedEventHandler(ColumnGroup_Loaded);
+            this.Unloaded += ColumnGroup_Unloaded;
             // Extra pixels added to the left margin; a new value applies at the next alignment.
             this.Indent = 5;
 
@@ -158,6 +159,13 @@ namespace ColumnGroups
 
             // Now just align the control with the grouped columns.
             AlignToColumns();
+        }
+
+        void ColumnGroup_Unloaded(object sender, RoutedEventArgs e)
+        {
+            parentGrid.ItemsControl.VirtualizingPanel.ScrollOwner.HorizontalScrollChanged -= ScrollOwner_HorizontalScrollChanged;
+            foreach (var column in parentGrid.Columns)
+                column.PropertyChanged -= column_PropertyChanged;
         }
 
         void ScrollOwner_HorizontalScrollChanged(object sender, ScrollEventArgs e)

@@ -54,6 +54,9 @@ public class ColumnGroupsTests
         Assert.Equal(170, banner.Width);
         Scroll(grid, 30);
         Assert.Equal(40 + 5 - 30, banner.Margin.Left);
+        Plugin.Run(() => ((Grid)banner.Parent).Children.Remove(banner));
+        Scroll(grid, 60);
+        Assert.Equal(40 + 5 - 30, banner.Margin.Left);
     }
 
     [Fact]

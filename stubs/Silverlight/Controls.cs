@@ -16,6 +16,12 @@ public class UIElementCollection : Collection<FrameworkElement>
         base.InsertItem(index, item);
         owner.Adopt(item);
     }
+
+    protected override void RemoveItem(int index)
+    {
+        this[index].RaiseLoaded(false);
+        base.RemoveItem(index);
+    }
 }
 
 public class Panel : FrameworkElement

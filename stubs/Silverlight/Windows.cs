@@ -78,6 +78,7 @@ public class FrameworkElement : DependencyObject
     private bool isLoaded;
 
     public event RoutedEventHandler Loaded;
+    public event RoutedEventHandler Unloaded;
 
     public string Name { get; set; }
     public FrameworkElement Parent { get; private set; }
@@ -100,14 +101,14 @@ public class FrameworkElement : DependencyObject
             child.RaiseLoaded();
     }
 
-    internal void RaiseLoaded()
+    internal void RaiseLoaded(bool loaded = true)
     {
-        if (isLoaded)
+        if (isLoaded == loaded)
             return;
-        isLoaded = true;
-        Loaded?.Invoke(this, new RoutedEventArgs());
+        isLoaded = loaded;
+        (loaded ? Loaded : Unloaded)?.Invoke(this, new RoutedEventArgs());
         foreach (FrameworkElement child in LogicalChildren.ToList())
-            child.RaiseLoaded();
+            child.RaiseLoaded(loaded);
     }
 }
 
@@ -190,7 +191,7 @@ public static class Plugin
     public static void Start(Application application)
     {
         Run(application.OnStartup);
-        Run(application.RootVisual.RaiseLoaded);
+        Run(() => application.RootVisual.RaiseLoaded());
     }
 
     public static void Stop(Application application) => Run(application.OnExit);
