@@ -104,8 +104,6 @@ namespace ColumnGroups
             this.FirstColumn = firstColumn;
             this.LastColumn = lastColumn;
             this.Caption = caption;
-            this.LastColumn = lastColumn;
-            this.Caption = caption;
             // Left/Top alignment makes the left Margin from AlignToColumns act as an offset from
             // the cell's left edge.
             this.HorizontalAlignment = HorizontalAlignment.Left;
